@@ -1,0 +1,48 @@
+using System.IO;
+using Xunit;
+
+public class MenuTests
+{
+	[Fact]
+	public void StartLoadsTheSaveDataAndGoesOnToTheTitle()
+	{
+		Play play = new Play(new[] { "Coin=1234", "Stage00=2", "Stage01=2", "Stage02=1" });
+		Assert.StartsWith("== title", play.Screen);
+		play.Do("tap Screen_Click");
+		Assert.Contains("== menu", play.Screen);
+		Assert.Contains("clearText \"2 / 100\"", play.Screen);
+		Assert.Contains("coinText \"1234\"", play.Screen);
+		Assert.Contains("music: MENU", play.Screen);
+	}
+
+	[Fact]
+	public void TitleLinksOpenTheirPages()
+	{
+		Play play = new Play();
+		Assert.Contains("open: market://details?id=", play.Do("tap Link1_Click"));
+		Assert.Contains("open: https://", play.Do("tap PrivacyClick"));
+		Assert.Contains("== title", play.Screen);
+	}
+
+	[Fact]
+	public void MenuButtonsReachTheirScenes()
+	{
+		Play play = new Play(Play.ClearedUpTo(5));
+		play.Do("tap Screen_Click");
+		Assert.Contains("clearText \"100 / 200\"", play.Screen);
+		foreach (var (button, scene) in new[] { ("GameClick", "main"), ("PazzleClick", "puzzle"), ("ShopClick", "shop"), ("CompClick", "complete") }) {
+			Assert.Contains("== " + scene + "\n", play.Do("tap " + button));
+			Assert.Contains("== menu", play.Do("tap BackClick"));
+		}
+	}
+
+	[Fact]
+	public void ShareSendsTheImageWithTheTextAndStoreUrl()
+	{
+		Play play = new Play();
+		play.Do("tap Screen_Click");
+		string image = Path.Combine(play.Data, "cache", "shareimage.png");
+		Assert.Matches(@"share: \S+ https://play.google.com/store/apps/details\?id=\S+ " + image.Replace(".", @"\.") + @" \(68 bytes\)", play.Do("tap ShareClick"));
+		Assert.True(File.Exists(image));
+	}
+}
