@@ -27,7 +27,7 @@ public class MenuTests
 	[Fact]
 	public void MenuButtonsReachTheirScenes()
 	{
-		Play play = new Play(Play.ClearedUpTo(5));
+		Play play = new Play(Play.Cleared(100));
 		play.Do("tap Screen_Click");
 		Assert.Contains("clearText \"100 / 200\"", play.Screen);
 		foreach (var (button, scene) in new[] { ("GameClick", "main"), ("PazzleClick", "puzzle"), ("ShopClick", "shop"), ("CompClick", "complete") }) {

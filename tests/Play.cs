@@ -41,9 +41,9 @@ public sealed class Play
 
 	public string Prefs => File.ReadAllText(Path.Combine(Data, "prefs.txt"));
 
-	/// <summary>Save data with every stage of the levels before the given one (1-8) cleared and its first stage playable.</summary>
-	public static List<string> ClearedUpTo(int level, params string[] more) =>
-		Enumerable.Range(0, (level - 1) * 25).Select(i => $"Stage{i / 25}{i % 25}=2").Append($"Stage{level - 1}0=1").Concat(more).ToList();
+	/// <summary>Save data with the first stages cleared, in order over the levels, and the next one playable.</summary>
+	public static List<string> Cleared(int stages, params string[] more) =>
+		Enumerable.Range(0, stages + 1).Select(i => $"Stage{i / 25}{i % 25}={(i < stages ? 2 : 1)}").Concat(more).ToList();
 
 	/// <summary>From the title to the start of a stage.</summary>
 	public void Enter(string level, string stage)
