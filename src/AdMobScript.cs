@@ -13,6 +13,7 @@ public class AdMobScript : MonoBehaviour {
 	private static RewardBasedVideoAd rewardView;
 
 	void Start()	{
+		RequestBanner();
 		RequestReward();
 	}
 	
@@ -28,7 +29,7 @@ public class AdMobScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Requires bannerView to be set, which only RequestBanner does.
+	/// Shows the banner that Start requested.
 	/// </summary>
 	public static void BannerShow()	{
 		bannerView.Show ();

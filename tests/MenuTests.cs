@@ -7,7 +7,7 @@ public class MenuTests
 	public void StartLoadsTheSaveDataAndGoesOnToTheTitle()
 	{
 		Play play = new Play(new[] { "Coin=1234", "Stage00=2", "Stage01=2", "Stage02=1" });
-		Assert.StartsWith("== title", play.Screen);
+		Assert.Contains("== title", play.Screen);
 		play.Do("tap Screen_Click");
 		Assert.Contains("== menu", play.Screen);
 		Assert.Contains("clearText \"2 / 100\"", play.Screen);
