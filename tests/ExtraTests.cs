@@ -45,8 +45,7 @@ public class ExtraTests
 	public void PuzzlePiecesAreBoughtWithEnoughCoinsAndStayBought()
 	{
 		Play play = new Play(new[] { "Coin=8400" }.Concat(Enumerable.Range(2, 158).Select(i => $"Puzzle{i}=1")));
-		play.Do("tap Screen_Click");
-		play.Do("tap PazzleClick");
+		play.Menu("PazzleClick");
 		Assert.Contains(" 2 [piece2]", play.Screen);
 		play.Tap(" 1 [lock] (tap)");
 		Assert.Contains("priceText \"必要Coin : 500\"", play.Screen);
@@ -59,15 +58,13 @@ public class ExtraTests
 		play.Do("tap NgClick");
 
 		play.Boot();
-		play.Do("tap Screen_Click");
-		play.Do("tap PazzleClick");
+		play.Menu("PazzleClick");
 		Assert.Contains(" 1 [piece1]", play.Screen);
 		Assert.Contains(" 0 [lock] (tap)", play.Screen);
 		Assert.DoesNotContain("CmpClick", play.Do("wait 1"));
 
 		play = new Play(Enumerable.Range(0, 160).Select(i => $"Puzzle{i}=1"));
-		play.Do("tap Screen_Click");
-		play.Do("tap PazzleClick");
+		play.Menu("PazzleClick");
 		Assert.Contains("CmpClick (button)", play.Do("wait 1"));
 	}
 
@@ -75,8 +72,7 @@ public class ExtraTests
 	public void ShopAddsCoinsOnlyForPaidPurchases()
 	{
 		Play play = new Play();
-		play.Do("tap Screen_Click");
-		play.Do("tap ShopClick");
+		play.Menu("ShopClick");
 		Assert.Contains("store: coin_pack_1 unpaid", play.Do("tap Shop1"));
 		Assert.Contains("coinText \"0\"", play.Screen);
 		Store.Paid = true;
@@ -93,8 +89,7 @@ public class ExtraTests
 	public void CompleteUnlocksForGoodOnlyWithTheFourWords()
 	{
 		Play play = new Play();
-		play.Do("tap Screen_Click");
-		play.Do("tap CompClick");
+		play.Menu("CompClick");
 		string[] words = { "saigomade", "asonndekurete", "arigatou", "gozaimasyu" };
 		for (int i = 0; i < 4; i++) play.Do($"type pass{i + 1} {(i == 3 ? "gozaimasu" : words[i])}");
 		Assert.Contains("NG_Click", play.Do("tap PassCheck"));
@@ -110,8 +105,7 @@ public class ExtraTests
 		Assert.Contains("== menu", play.Screen);
 
 		play.Boot();
-		play.Do("tap Screen_Click");
-		Assert.Contains("velocity (4, 4, 0)", play.Do("tap CompClick"));
+		Assert.Contains("velocity (4, 4, 0)", play.Menu("CompClick"));
 		Assert.DoesNotContain("PassCheck", play.Screen);
 	}
 }

@@ -45,11 +45,17 @@ public sealed class Play
 	public static List<string> Cleared(int stages, params string[] more) =>
 		Enumerable.Range(0, stages + 1).Select(i => $"Stage{i / 25}{i % 25}={(i < stages ? 2 : 1)}").Concat(more).ToList();
 
+	/// <summary>From the title through the menu's button.</summary>
+	public string Menu(string button)
+	{
+		Do("tap Screen_Click");
+		return Do("tap " + button);
+	}
+
 	/// <summary>From the title to the start of a stage.</summary>
 	public void Enter(string level, string stage)
 	{
-		Do("tap Screen_Click");
-		Do("tap GameClick");
+		Menu("GameClick");
 		Tap('"' + level + '"');
 		Tap('"' + stage + '"');
 	}

@@ -6,8 +6,7 @@ public class StageTests
 	public void LevelSelectShowsPlayableClearedAndLockedLevels()
 	{
 		Play play = new Play();
-		play.Do("tap Screen_Click");
-		play.Do("tap GameClick");
+		play.Menu("GameClick");
 		Assert.Contains("playable(Clone) \"Level 1\" (button)", play.Screen);
 		Assert.Contains("locked(Clone) \"Level 4\" (button, off)", play.Screen);
 		Assert.DoesNotContain("EXTRA", play.Screen);
@@ -16,8 +15,7 @@ public class StageTests
 		Assert.Contains("== menu", play.Do("tap BackClick"));
 
 		play = new Play(Play.Cleared(100));
-		play.Do("tap Screen_Click");
-		play.Do("tap GameClick");
+		play.Menu("GameClick");
 		Assert.Contains("cleared(Clone) \"Level 4\" (button)", play.Screen);
 		Assert.Contains("playable(Clone) \"EXTRA 1\" (button)", play.Screen);
 		Assert.Contains("locked(Clone) \"EXTRA 2\" (button, off)", play.Screen);
@@ -28,8 +26,7 @@ public class StageTests
 	public void StageSelectScrollsToTheLastStageAndStartsAPlayableOne()
 	{
 		Play play = new Play(new[] { "Stage00=2", "Stage01=2", "Stage02=2", "Stage03=2", "Stage04=2", "Stage05=1" });
-		play.Do("tap Screen_Click");
-		play.Do("tap GameClick");
+		play.Menu("GameClick");
 		play.Tap("\"Level 1\"");
 		Assert.Contains("Scroll scroll 1", play.Screen);
 		Assert.Contains("cleared(Clone) \"Stage 1\" (button)", play.Screen);
