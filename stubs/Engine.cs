@@ -32,7 +32,7 @@ namespace UnityEngine
 			routines.Clear();
 			doomed.Clear();
 			DataFolder = dataFolder ?? Environment.GetEnvironmentVariable("GAME_DATA") ?? Path.Combine(
-				Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "stick-figure-hunt");
+				Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "game-save");
 			PlayerPrefs.values = null;
 			pending = scene;
 		}

@@ -29,7 +29,7 @@ public class ExtraTests
 		Assert.Contains("coinText \"50\"", play.Screen);
 		Assert.Contains("Coin=0", play.Prefs);
 		Assert.DoesNotContain("shotBtn", play.Do("wait 3"));
-		play.Do("wait 0.5");
+		Assert.Contains("shotBtn (button)", play.Do("wait 0.5"));
 		play.Do("tap shotBtn");
 		play.Do("wait 5");
 		float angle = Host.Roots.First(o => o.name == "roulette").transform.rotation.eulerAngles.z;
