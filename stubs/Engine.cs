@@ -84,10 +84,13 @@ namespace UnityEngine
 		{
 			if (!routine.MoveNext()) return;
 			float seconds = routine.Current is WaitForSeconds wait ? wait.seconds : 0f;
-			routines.Add((owner, routine, frame + Math.Max(1, (int)Math.Ceiling(seconds * 60 - 0.001))));
+			routines.Add((owner, routine, Math.Max(frame + 1, After(seconds))));
 		}
 
-		internal static void Destroy(GameObject obj, float seconds) => doomed.Add((obj, frame + (int)Math.Ceiling(seconds * 60 - 0.001)));
+		internal static void Destroy(GameObject obj, float seconds) => doomed.Add((obj, After(seconds)));
+
+		/// <summary>The first frame at which the given seconds of game time have passed.</summary>
+		static int After(float seconds) => frame + (int)Math.Ceiling(seconds * 60 - 0.001);
 
 		static IEnumerable<GameObject> Tree(GameObject o) => new[] { o }.Concat(o.transform.children.SelectMany(c => Tree(c.gameObject)));
 
