@@ -76,10 +76,14 @@ public class StageTests
 	{
 		Play play = new Play(new[] { "Coin=3500" });
 		play.Enter("Level 1", "Stage 1");
-		play.Do("wait 4");
-		for (int i = 0; i < 3; i++) play.Tap("/b-");
-		Assert.Contains("ht0 [life, hidden]", play.Screen);
-		play.Do("wait 1");
+		void Fail()
+		{
+			play.Do("wait 4");
+			for (int i = 0; i < 3; i++) play.Tap("/b-");
+			Assert.Contains("ht0 [life, hidden]", play.Screen);
+			play.Do("wait 1");
+		}
+		Fail();
 		Assert.Contains("coinBtn (button)", play.Screen);
 		play.Do("tap coinBtn");
 		Assert.DoesNotContain("ngPanel", play.Screen);
@@ -87,9 +91,7 @@ public class StageTests
 		Assert.Contains("timeText \"時間 : 10.00\"", play.Screen);
 		Assert.Contains("Coin=500", play.Prefs);
 
-		play.Do("wait 4");
-		for (int i = 0; i < 3; i++) play.Tap("/b-");
-		play.Do("wait 1");
+		Fail();
 		Assert.Contains("coinBtn (button, off)", play.Screen);
 		Assert.Contains("cannot tap", play.Do("tap coinBtn"));
 		Assert.Contains("== main2", play.Do("tap NG_PanelClick_1"));
