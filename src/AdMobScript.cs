@@ -40,28 +40,31 @@ public class AdMobScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Registers the handlers and starts the first load. HandleRewardBasedVideoClosed requests the
-	/// next video only if none is loaded, so RewardShow has one ready again.
+	/// Registers the handlers on the shared instance once, so a scene loaded again adds none, and starts a
+	/// load. HandleRewardBasedVideoClosed requests the next video only if none is loaded, so RewardShow has
+	/// one ready again.
 	/// </summary>
 	void RequestReward()	{
 		//AdMob アドパブロックIDを入力
 		string adMobRewardID = "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY";
-		//リワード広告インスタンス取得
-		rewardView = RewardBasedVideoAd.Instance;
-		//広告読み込み完了時の呼び出すメソッドを登録
-		rewardView.OnAdLoaded += HandleRewardBasedVideoLoaded;
-		//広告読み込み失敗時の呼び出すメソッドを登録
-		rewardView.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
-		//広告表示開始時の呼び出すメソッドを登録
-		rewardView.OnAdOpening += HandleRewardBasedVideoOpened;
-		//広告再生開始（ペーリ）時の呼び出すメソッドを登録
-		rewardView.OnAdStarted += HandleRewardBasedVideoStarted;
-		//広告視聴完了時の呼び出すメソッドを登録
-		rewardView.OnAdRewarded += HandleRewardBasedVideoRewarded;
-		//広告閉じたタイミング時の呼び出すメソッドを登録
-		rewardView.OnAdClosed += HandleRewardBasedVideoClosed;
-		//広告によってアプリケーションが中断され、ユーザがアプリケーションを終了するときに呼び出すメソッドを登録
-		rewardView.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+		if (rewardView == null)	{
+			//リワード広告インスタンス取得
+			rewardView = RewardBasedVideoAd.Instance;
+			//広告読み込み完了時の呼び出すメソッドを登録
+			rewardView.OnAdLoaded += HandleRewardBasedVideoLoaded;
+			//広告読み込み失敗時の呼び出すメソッドを登録
+			rewardView.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+			//広告表示開始時の呼び出すメソッドを登録
+			rewardView.OnAdOpening += HandleRewardBasedVideoOpened;
+			//広告再生開始（ペーリ）時の呼び出すメソッドを登録
+			rewardView.OnAdStarted += HandleRewardBasedVideoStarted;
+			//広告視聴完了時の呼び出すメソッドを登録
+			rewardView.OnAdRewarded += HandleRewardBasedVideoRewarded;
+			//広告閉じたタイミング時の呼び出すメソッドを登録
+			rewardView.OnAdClosed += HandleRewardBasedVideoClosed;
+			//広告によってアプリケーションが中断され、ユーザがアプリケーションを終了するときに呼び出すメソッドを登録
+			rewardView.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+		}
 		//広告リクエスト
 		AdRequest request = new AdRequest.Builder ().Build ();
 		//広告読み込み

@@ -21,6 +21,7 @@ public class ShareScript : MonoBehaviour {
 
         string imagePath = Application.temporaryCachePath + "/shareimage.png";
         File.WriteAllBytes(imagePath, www.bytes);
+        www.Dispose();
 
         string subject = "棒人間探しゲーム４！\n";
         string url = "https://play.google.com/store/apps/details?id=com.Welrito.BouFind4";

@@ -349,11 +349,15 @@ namespace UnityEngine
 		public static void OpenURL(string url) => Console.WriteLine("open: " + url);
 	}
 
-	/// <summary>Reads the file that a path or file:// URL names; a coroutine yielding it resumes next frame.</summary>
-	public class WWW
+	/// <summary>
+	/// Reads the file that a path or file:// URL names at once, so Dispose has nothing to release; a coroutine
+	/// yielding it resumes next frame.
+	/// </summary>
+	public class WWW : IDisposable
 	{
 		public readonly byte[] bytes;
 		public WWW(string url) => bytes = File.ReadAllBytes(url.StartsWith("file://") ? new Uri(url).LocalPath : url);
+		public void Dispose() { }
 	}
 
 	public class WaitForSeconds

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
@@ -15,6 +17,10 @@ public class AdTests
 		Assert.True(RewardBasedVideoAd.Instance.IsLoaded());
 		Host.Frame();
 		Assert.Equal("roulette", Host.Scene);
+		// The load scene again: its Start adds no second set of handlers to the shared video.
+		play.Boot();
+		FieldInfo rewarded = typeof(RewardBasedVideoAd).GetField("OnAdRewarded", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Single(((Delegate)rewarded.GetValue(RewardBasedVideoAd.Instance)).GetInvocationList());
 	}
 
 	[Fact]
