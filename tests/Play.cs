@@ -29,8 +29,6 @@ public sealed class Play
 
 	public string Line(string what) => Screen.Split('\n').First(l => l.Contains(what));
 
-	public bool Shows(string what) => Screen.Contains(what);
-
 	public string Capture(Action action)
 	{
 		StringWriter output = new StringWriter();
@@ -42,8 +40,8 @@ public sealed class Play
 	public string Prefs => File.ReadAllText(Path.Combine(Data, "prefs.txt"));
 
 	/// <summary>Save data with the first stages cleared, in order over the levels, and the next one playable.</summary>
-	public static List<string> Cleared(int stages, params string[] more) =>
-		Enumerable.Range(0, stages + 1).Select(i => $"Stage{i / 25}{i % 25}={(i < stages ? 2 : 1)}").Concat(more).ToList();
+	public static List<string> Cleared(int stages) =>
+		Enumerable.Range(0, stages + 1).Select(i => $"Stage{i / 25}{i % 25}={(i < stages ? 2 : 1)}").ToList();
 
 	/// <summary>From the title through the menu's button.</summary>
 	public string Menu(string button)
