@@ -70,7 +70,7 @@ public class GameScript : MonoBehaviour
 			float y = offsetY - (i / 5) * 180;
 			//The position to spawn the object
 			Vector2 spawnPosition = (new Vector2 (x, y));
-			GameObject itemObj = (GameObject)Instantiate (itemPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
+			GameObject itemObj = Instantiate (itemPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
 			if ((target < StageScript.StageTargetGet ()) && (i == abc [target])) {
 				string f_name = "a-" + aNum [target].ToString ().PadLeft (2, '0');
 				Sprite aSprite = Resources.Load<Sprite> (path + f_name);
@@ -95,14 +95,14 @@ public class GameScript : MonoBehaviour
 		}
 		for (int i = 0; i < StageScript.StageTargetGet (); i++) {
 			Vector2 spawnPosition = (new Vector2 ((-482 + i * 100), 774));
-			okObj [i] = (GameObject)Instantiate (chkPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
+			okObj [i] = Instantiate (chkPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
 			okObj [i].GetComponent<Image> ().sprite = chkSprites [2];
 			okObj [i].name = "ok" + i.ToString ();
 			okObj [i].transform.SetParent (canvas.transform, false);
 		}
 		for (int i = 0; i < htCount; i++) {
 			Vector2 spawnPosition = (new Vector2 ((282 + i * 100), 774));
-			htObj [i] = (GameObject)Instantiate (chkPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
+			htObj [i] = Instantiate (chkPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
 			htObj [i].GetComponent<Image> ().sprite = chkSprites [1];
 			htObj [i].name = "ht" + i.ToString ();
 			htObj [i].transform.SetParent (canvas.transform, false);
@@ -118,9 +118,9 @@ public class GameScript : MonoBehaviour
 			return;
 		okObj [okCount].GetComponent<Image> ().sprite = chkSprites [3];
 		okCount++;
-		RectTransform rt = (RectTransform)obj.GetComponent<RectTransform> ();
+		RectTransform rt = obj.GetComponent<RectTransform> ();
 		var spawnPosition = rt.anchoredPosition;
-		GameObject pObj = (GameObject)Instantiate (itemPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
+		GameObject pObj = Instantiate (itemPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
 		pObj.GetComponent<Image> ().sprite = chkSprites [0];
 		pObj.transform.SetParent (canvas.transform, false);
 		SoundScript.OK_Start ();
@@ -139,12 +139,12 @@ public class GameScript : MonoBehaviour
 			htCount--;
 			htObj [htCount].GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			Vector2 spawnPosition = (new Vector2 ((282 + htCount * 100), 774));
-			GameObject ptObj = (GameObject)Instantiate (pt1Prefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
+			GameObject ptObj = Instantiate (pt1Prefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
 			ptObj.transform.SetParent (canvas.transform, false);
 			Destroy (ptObj, 2.0f);
-			RectTransform rt = (RectTransform)obj.GetComponent<RectTransform> ();
+			RectTransform rt = obj.GetComponent<RectTransform> ();
 			spawnPosition = rt.anchoredPosition;
-			GameObject pObj = (GameObject)Instantiate (itemPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
+			GameObject pObj = Instantiate (itemPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
 			pObj.GetComponent<Image> ().sprite = chkSprites [4];
 			pObj.transform.SetParent (canvas.transform, false);
 			if (htCount == 0)

@@ -26,7 +26,7 @@ public class Main2Script : MonoBehaviour {
 		}
 		RectTransform rtScrollContent = GameObject.FindWithTag ("Content").GetComponent<RectTransform>();
 		//縦配置コンポーネント取得
-		float spacingPanel = ((VerticalLayoutGroup)rtScrollContent.GetComponent<VerticalLayoutGroup> ()).spacing;
+		float spacingPanel = rtScrollContent.GetComponent<VerticalLayoutGroup> ().spacing;
 		//パネルの縦幅取得
 		float heightPanel= pnlPref_1.GetComponent<LayoutElement> ().preferredHeight;
 		//表示するパネルの数分スクロールビューの高さを調整
@@ -39,13 +39,13 @@ public class Main2Script : MonoBehaviour {
 			GameObject panel;
 			switch (StageScript.StageStatusGet(StageScript.LevelSelectGet() , no)) {
 			case 1:
-				panel = Instantiate (pnlPref_1) as GameObject;
+				panel = Instantiate (pnlPref_1);
 				break;
 			case 2:
-				panel = Instantiate (pnlPref_2) as GameObject;
+				panel = Instantiate (pnlPref_2);
 				break;
 			default:
-				panel = Instantiate (pnlPref_3) as GameObject;
+				panel = Instantiate (pnlPref_3);
 				panel.transform.GetComponentInChildren<Button> ().enabled = false;
 				break;				
 			}

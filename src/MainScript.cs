@@ -29,7 +29,7 @@ public class MainScript : MonoBehaviour
 	{
 		RectTransform rtScrollContent = GameObject.FindWithTag ("Content").GetComponent<RectTransform> ();
 		//縦配置コンポーネント取得
-		float spacingPanel = ((VerticalLayoutGroup)rtScrollContent.GetComponent<VerticalLayoutGroup> ()).spacing;
+		float spacingPanel = rtScrollContent.GetComponent<VerticalLayoutGroup> ().spacing;
 		//パネルの縦幅取得
 		float heightPanel = pnlPref_1.GetComponent<LayoutElement> ().preferredHeight;
 		//表示するパネルの数分スクロールビューの高さを調整

@@ -47,7 +47,7 @@ public class PuzzleScript : MonoBehaviour {
 
 		for(int i = 0; i < 160; i++) {
 			float x = startX + (i % 10) * 105;
-			float y = startY - ((int)(i / 10)) * 100;
+			float y = startY - (i / 10) * 100;
 			Vector2 pos = new Vector2(x, y);
 
 			GameObject piece = Instantiate(piecePrefab, pos, Quaternion.AngleAxis(0.0f, Vector3.forward));
