@@ -137,15 +137,10 @@ public class PuzzleScript : MonoBehaviour {
 	}
 
 	public static int PuzzleStatusGet(int no) {
-		int status = 0;
-
-		status = puzzleStatus[no];
-
-		return (status);
+		return puzzleStatus[no];
 	}
 
 	public static bool PuzzleClearGet() {
-		bool clear = false;
 		int clearCount = 0;
 
 		for(int i = 0; i < 160; i++) {
@@ -154,11 +149,7 @@ public class PuzzleScript : MonoBehaviour {
 			}
 		}
 
-		if (clearCount == 160) {
-			clear = true;
-		}
-
-		return clear;
+		return clearCount == 160;
 	}
 
 	public static void PuzzleOpen(int no) {
@@ -169,11 +160,7 @@ public class PuzzleScript : MonoBehaviour {
     }
 
 	public static int PuzzleCoinGet(int no) {
-		int coin = 0;
-
-		coin = Puzzle_Coin[no];
-
-		return coin;
+		return Puzzle_Coin[no];
 	}
 
 }

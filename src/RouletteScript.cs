@@ -135,7 +135,6 @@ public class RouletteScript : MonoBehaviour {
 	}
 
 	bool RotationChk() {
-		bool correct = true;
 		Quaternion rot = roulette.transform.rotation;
 
 		if (rot.eulerAngles.z < 20) {
@@ -169,7 +168,7 @@ public class RouletteScript : MonoBehaviour {
 			win = 100;
 		}
 
-		return correct;
+		return true;
 	}
 
 }

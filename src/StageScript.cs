@@ -46,11 +46,7 @@ public class StageScript : MonoBehaviour {
 	}
 
 	public static int StageStatusGet(int level, int stage) {
-		int status = 0;
-
-		status = stageStatus[level-1, stage-1];
-
-		return (status);
+		return stageStatus[level-1, stage-1];
 	}
 
 	public static void LevelSelectSet(int level) {
@@ -127,7 +123,6 @@ public class StageScript : MonoBehaviour {
 	}
 
 	public static bool Level6ClearChk() {
-		bool clear = false;
 		int clearCount = 0;
 
 		for(int i = 0; i < LEVEL_MAX - 4; i++) {
@@ -138,11 +133,7 @@ public class StageScript : MonoBehaviour {
 			}
 		}
 
-		if (clearCount == 0) {
-			clear = true;
-		}
-
-		return (clear);
+		return (clearCount == 0);
 	}
 
 	public static void CoinTotalSet(int coin) {
