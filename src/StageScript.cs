@@ -78,7 +78,7 @@ public class StageScript : MonoBehaviour {
 			stageStatus[l, s] = 2;
 			PlayerPrefs.SetInt("Stage" + l.ToString() + s.ToString(), stageStatus[l, s]);
 
-			if (l == 7 && s == 24) {
+			if (l == LEVEL_MAX-1 && s == STAGE_MAX-1) {
 				levelUp = 2;
 			}
 			else if (s == STAGE_MAX-1) {
