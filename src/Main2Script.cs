@@ -17,12 +17,12 @@ public class Main2Script : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//プレイヤーのステージクリア状況取得
-		int level = StageScript.StageClearGet ();
+		int clearCount = StageScript.StageClearGet ();
 		coinText.text = StageScript.CoinTotalGet ().ToString ();
-		if (level >= StageScript.Level6StageGet ()) {
-			clearText.text = level.ToString () + " / " + StageScript.LevelAllStageGet ().ToString();
+		if (clearCount >= StageScript.Level6StageGet ()) {
+			clearText.text = clearCount.ToString () + " / " + StageScript.LevelAllStageGet ().ToString();
 		} else {
-			clearText.text = level.ToString () + " / " + StageScript.Level6StageGet ().ToString();
+			clearText.text = clearCount.ToString () + " / " + StageScript.Level6StageGet ().ToString();
 		}
 		RectTransform rtScrollContent = GameObject.FindWithTag ("Content").GetComponent<RectTransform>();
 		//縦配置コンポーネント取得

@@ -36,14 +36,14 @@ public class MainScript : MonoBehaviour
 		rtScrollContent.sizeDelta = new Vector2 (0, (heightPanel + spacingPanel) * PANEL_COUNT);
 
 		//プレイヤーのステージクリア状況取得
-		int stageStatus = StageScript.StageClearGet ();
+		int clearCount = StageScript.StageClearGet ();
 
 		//コンテント内にパネルを配置
 		for (int i = 0; i < PANEL_COUNT; i++) {
 			//パネルの番号
 			int no = i + 1;
 
-			if ((no <= 4) || (stageStatus >= StageScript.Level6StageGet ())) {
+			if ((no <= 4) || (clearCount >= StageScript.Level6StageGet ())) {
 			
 				//パネルをコンテントの子オブジェクトとして作成
 				GameObject panel;
@@ -73,10 +73,10 @@ public class MainScript : MonoBehaviour
 			}
 		}
 		coinText.text = StageScript.CoinTotalGet ().ToString ();
-		if (stageStatus >= StageScript.Level6StageGet ()) {
-			clearText.text = stageStatus.ToString () + " / " + StageScript.LevelAllStageGet ().ToString ();
+		if (clearCount >= StageScript.Level6StageGet ()) {
+			clearText.text = clearCount.ToString () + " / " + StageScript.LevelAllStageGet ().ToString ();
 		} else {
-			clearText.text = stageStatus.ToString () + " / " + StageScript.Level6StageGet ().ToString ();
+			clearText.text = clearCount.ToString () + " / " + StageScript.Level6StageGet ().ToString ();
 		}
 		SoundScript.MenuBGM_Start ();
 	}

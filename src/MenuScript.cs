@@ -12,12 +12,12 @@ public class MenuScript : MonoBehaviour
 	void Start ()
 	{
 		//プレイヤーステージ情報取得
-		int level = StageScript.StageClearGet ();
+		int clearCount = StageScript.StageClearGet ();
 		coinText.text = StageScript.CoinTotalGet ().ToString ();
-		if (level >= StageScript.Level6StageGet ()) {
-			clearText.text = level.ToString () + " / " + StageScript.LevelAllStageGet ().ToString ();
+		if (clearCount >= StageScript.Level6StageGet ()) {
+			clearText.text = clearCount.ToString () + " / " + StageScript.LevelAllStageGet ().ToString ();
 		} else {
-			clearText.text = level.ToString () + " / " + StageScript.Level6StageGet ().ToString ();
+			clearText.text = clearCount.ToString () + " / " + StageScript.Level6StageGet ().ToString ();
 		}
 		SoundScript.MenuBGM_Start ();
 	}
