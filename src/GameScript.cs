@@ -56,8 +56,8 @@ public class GameScript : MonoBehaviour
 		Sprite backSprite = Resources.Load<Sprite> (path + "00");
 		back1.GetComponent<Image> ().sprite = backSprite;
 		//「あ」列をランダム数値順に並べる
-		int[] abc = Enumerable.Range (0, count).OrderBy (n => System.Guid.NewGuid ()).Take (StageScript.StageTargetGet ()).ToArray ();
-		System.Array.Sort (abc);
+		int[] aPos = Enumerable.Range (0, count).OrderBy (n => System.Guid.NewGuid ()).Take (StageScript.StageTargetGet ()).ToArray ();
+		System.Array.Sort (aPos);
 		//「あ」列のスプライトをランダムにリスト
 		int[] aNum = Enumerable.Range (1, 10).OrderBy (n => System.Guid.NewGuid ()).Take (StageScript.StageTargetGet ()).ToArray ();
 		//「は」列のスプライトをランダムにリスト
@@ -71,7 +71,7 @@ public class GameScript : MonoBehaviour
 			//The position to spawn the object
 			Vector2 spawnPosition = (new Vector2 (x, y));
 			GameObject itemObj = Instantiate (itemPrefab, spawnPosition, Quaternion.AngleAxis (0, Vector3.forward));
-			if ((target < StageScript.StageTargetGet ()) && (i == abc [target])) {
+			if ((target < StageScript.StageTargetGet ()) && (i == aPos [target])) {
 				string f_name = "a-" + aNum [target].ToString ().PadLeft (2, '0');
 				Sprite aSprite = Resources.Load<Sprite> (path + f_name);
 				itemObj.GetComponent<Image> ().sprite = aSprite;
