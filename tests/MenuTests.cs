@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class MenuTests
@@ -6,7 +7,7 @@ public class MenuTests
 	[Fact]
 	public void StartLoadsTheSaveDataAndGoesOnToTheTitle()
 	{
-		Play play = new Play(new[] { "Coin=1234", "Stage00=2", "Stage01=2", "Stage02=1" });
+		Play play = new Play(Play.Cleared(2).Append("Coin=1234"));
 		Assert.Contains("== title", play.Screen);
 		play.Do("tap Screen_Click");
 		Assert.Contains("== menu", play.Screen);

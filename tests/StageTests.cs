@@ -25,7 +25,7 @@ public class StageTests
 	[Fact]
 	public void StageSelectScrollsToTheLastStageAndStartsAPlayableOne()
 	{
-		Play play = new Play(new[] { "Stage00=2", "Stage01=2", "Stage02=2", "Stage03=2", "Stage04=2", "Stage05=1" });
+		Play play = new Play(Play.Cleared(5));
 		play.Menu("GameClick");
 		play.Tap("\"Level 1\"");
 		Assert.Contains("Scroll scroll 1", play.Screen);
